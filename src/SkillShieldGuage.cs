@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SkillShieldGuage : MonoBehaviour
+{
+    [SerializeField] private SkillShield skillShield;
+
+
+    private void OnEnable()
+    {
+    }
+}
