@@ -280,7 +280,7 @@ public class PopupManager : MonoBehaviour {
     }
 
     //GET NoticeDataList
-    public void ShowNoticeCustomText(string _txt, bool _isNoticePositive, bool _isShowNow = true)
+    public void ShowNoticeCustomText(string _txt, bool _isNoticePositive = false, bool _isShowNow = true)
     {
         string color;
         if (_isNoticePositive)
@@ -582,7 +582,7 @@ public class PopupManager : MonoBehaviour {
         guidePopupGroup.SetActive(false);
     }
 
-    public void ShowGuidePopup(string _txt, bool _isNoticePositive)
+    public void ShowGuidePopup(string _txt, bool _isNoticePositive = false)
     {
         guidePopupGroup.SetActive(false);
 

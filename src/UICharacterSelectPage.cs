@@ -54,7 +54,7 @@ public class UICharacterSelectPage : MonoBehaviour
 
 	void CheckEnable () {
 		Color tmp = playerSpriteRenderer.color;
-		if (player.GetPurchaseCondition () != Player.PurchaseCondition.Default && !DataManager.instance.HasUnlockIndexName (player.GetIndexName ())) {
+		if (player.GetPurchaseCondition () != Assets.Scripts.PurchaseCondition.Default && !DataManager.instance.HasUnlockIndexName (player.GetIndexName ())) {
 			tmp.a = 0.2f;
 			newIcon.enabled = false;
 		}
