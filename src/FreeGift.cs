@@ -67,7 +67,7 @@ public class FreeGift : MonoBehaviour {
 
         string hours = Mathf.Floor(remainingTime / (60 * 60)).ToString("00");
         string minutes = Mathf.Floor(remainingTime % (60 * 60) / 60).ToString("00");
-        string seconds = (remainingTime % 60).ToString("00");
+        string seconds = Mathf.Floor(remainingTime % 60).ToString("00");
         if (remainingTime < (60 * 60))
         {
             return minutes + ":" + seconds;

@@ -97,7 +97,7 @@ public class MissionScoreRecive : MonoBehaviour {
 
         string hours = Mathf.Floor(remainingTime / (60 * 60)).ToString("00");
         string minutes = Mathf.Floor(remainingTime % (60 * 60) / 60).ToString("00");
-        string seconds = (remainingTime % 60).ToString("00");
+        string seconds = Mathf.Floor(remainingTime % 60).ToString("00");
         if (remainingTime < (60 * 60))
         {
             return minutes + ":" + seconds;
