@@ -8,9 +8,9 @@ public class UIAdAdditionalRewordsButton : MonoBehaviour
 {
 
     /// <summary>
-    /// Subscribed in Start, so every game start reactivates the button even after it was hidden.
+    /// Subscribed in Awake, so every game start reactivates the button even after it was hidden.
     /// </summary>
-    void Start()
+    void Awake()
     {
         GameEventManager.GameStart += GameStart;
     }
