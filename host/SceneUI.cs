@@ -248,14 +248,14 @@ public static class SceneUI
 			.Set("blankSprite", new Sprite { name = "HpBlank" }).Set("fillSprite", new Sprite { name = "HpFill" });
 		playUI.AddComponent<UISkillGuageDisplay>().Set("skillPointImage", Img("SkillGuage", playUI.transform));
 		Show<UISkillPointDisplay>("SkillPoint", playUI.transform, "skillPointText");
-		var pvpScore = Go("PvpScore", playUI.transform, pvp);
-		Show<UIPvpScoreDisplay>("Score1", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam1);
-		Show<UIPvpScoreDisplay>("Score2", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam2);
 
 		var playDataUI = Go("PlayGameDataUI", canvas);
 		var score = Show<UIPlayScoreDisplay>("Score", playDataUI.transform, "playScoreText");
 		playDataUI.AddComponent<UIPlayGameDataDisplay>().Set("scoreGroup", score.gameObject);
 		Show<UILevelDisplay>("Level", playDataUI.transform, "levelText");
+		var pvpScore = Go("PvpScore", playDataUI.transform, pvp);
+		Show<UIPvpScoreDisplay>("Score1", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam1);
+		Show<UIPvpScoreDisplay>("Score2", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam2);
 		var diffShow = Go("Difficulty", playDataUI.transform);
 		diffShow.AddComponent<UIDifficultyDisplay>().Set("difficultyObjs", Enumerable.Range(0, 5).Select(i =>
 		{
@@ -322,7 +322,7 @@ public static class SceneUI
 		Btn("Close", giftUI.transform, gift.CloseSelf);
 
 		// Guides: the first-launch tutorial (language, welcome, then training) and the menu guide after its reward.
-		var guideUI = Go("GuideUI", canvas);
+		var guideUI = Go("GuideUI", canvas, !pvp); // the PVP scene has no guide: GameManager waits for UIGuide only in Normal mode
 		var guide = guideUI.AddComponent<UIGuide>();
 		var tutorial = H.Add<GuideTutorial>("TutorialGuide", guideUI.transform);
 		var tt = tutorial.transform;

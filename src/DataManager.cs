@@ -372,6 +372,7 @@ public class DataManager : MonoBehaviour
     void PVPTimeOver()
     {
         gameState = Assets.Scripts.GameState.PVPTimeOver;
+        SaveDataLocal();
     }
 
     public void ResetDataLocal()
