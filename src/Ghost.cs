@@ -51,6 +51,8 @@ public class Ghost : MonoBehaviour
 
   void OnEnable()
   {
+    ObjectPoolManager.instance.ModificationActiveGhostCount(1);
+
     if (player == null)
     {
       player = GameManager.instance.GetPlayer(PlayerTeam.PlayerTeam1);
@@ -71,6 +73,7 @@ public class Ghost : MonoBehaviour
 
   void OnDisable()
   {
+    ObjectPoolManager.instance.ModificationActiveGhostCount(-1);
   }
 
   void SetLevel()
