@@ -256,6 +256,7 @@ public static class SceneUI
 		var score = Show<UIPlayScoreDisplay>("Score", playDataUI.transform, "playScoreText");
 		playDataUI.AddComponent<UIPlayGameDataDisplay>().Set("scoreGroup", score.gameObject);
 		Show<UILevelDisplay>("Level", playDataUI.transform, "levelText");
+		Show<UIPlayTimeDisplay>("PlayTime", playDataUI.transform, "playTimeText");
 		var diffShow = Go("Difficulty", playDataUI.transform);
 		diffShow.AddComponent<UIDifficultyDisplay>().Set("difficultyObjs", Enumerable.Range(0, 5).Select(i =>
 		{
