@@ -256,6 +256,7 @@ public static class SceneUI
 		var pvpScore = Go("PvpScore", playDataUI.transform, pvp);
 		Show<UIPvpScoreDisplay>("Score1", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam1);
 		Show<UIPvpScoreDisplay>("Score2", pvpScore.transform, "scoreText").Set("playerTeam", PlayerTeam.PlayerTeam2);
+		Show<UIPlayTimeDisplay>("PlayTime", playDataUI.transform, "playTimeText");
 		var diffShow = Go("Difficulty", playDataUI.transform);
 		diffShow.AddComponent<UIDifficultyDisplay>().Set("difficultyObjs", Enumerable.Range(0, 5).Select(i =>
 		{
