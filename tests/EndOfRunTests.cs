@@ -12,14 +12,7 @@ public class EndOfRunTests
 	const string GiveUp = "call GameManager.PlayerDead; wait 2.5; ";
 	const string Easy = "call GameManager.PlayGameEasy; ";
 
-	// A data folder of an earlier start (tutorial done) with the given PlayerPrefs lines.
-	static string Data(string prefs = "")
-	{
-		var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "i\tisPlayedTutorial\t1\ni\tisPlayedTutorialReward\t1\n" + prefs);
-		return data;
-	}
+	static string Data(string prefs = "") => HostRun.Played(prefs);
 
 	static string Run(string commands, string data) => HostRun.Run("wait 8; " + commands, data: data);
 

@@ -8,19 +8,11 @@ public class GiftTests
 	const string All = "n_ch_0000_normal|a_ch_0003_normal|d_ch_0003_unique|i_ch_0003_legend|n_ch_0006_unique";
 
 	// A --data folder standing for an earlier state: "type key value" lines (PlayerPrefs.txt).
-	static string Data(params string[] prefs)
-	{
-		var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => p.Replace(' ', '\t')));
-		return dir;
-	}
+	static string Data(params string[] prefs) => HostRun.Data(string.Concat(prefs.Select(p => p.Replace(' ', '\t') + "\n")));
 
 	static string Ago(string key, double seconds) => "s " + key + " " + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - seconds);
 
-	// What the `call`s printed: the lines that are a bare number or bool.
-	static string Values(string output) => string.Join(" ", output.Split('\n').Select(l => l.Trim())
-		.Where(l => l.Length > 0 && (int.TryParse(l, out _) || l == "True" || l == "False")));
+	static string Values(string output) => HostRun.Values(output);
 
 	// Whether the last `screen` shows the to-do mark on the given menu button.
 	static bool Marked(string output, string button)

@@ -23,6 +23,22 @@ static class HostRun
 		return output + err.Result;
 	}
 
+	// A --data folder standing for an earlier start: its PlayerPrefs.txt lines ("type<TAB>key<TAB>value").
+	public static string Data(string prefs)
+	{
+		var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), prefs);
+		return data;
+	}
+
+	// The same, after the tutorial and its reward.
+	public static string Played(string prefs = "") => Data("i\tisPlayedTutorial\t1\ni\tisPlayedTutorialReward\t1\n" + prefs);
+
+	// What the `call`s printed: the lines that are a whole number, or with bools also True and False.
+	public static string Values(string output, bool bools = true) => string.Join(" ", output.Split('\n').Select(l => l.Trim())
+		.Where(l => int.TryParse(l, out _) || bools && (l == "True" || l == "False")));
+
 	// The same start inside the test process, for a test that must first switch a stand-in (the billing
 	// stand-in to paid). Only one such run can take place in a process: the game's statics stay.
 	public static string RunHere(string commands, string args = "")

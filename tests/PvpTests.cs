@@ -3,8 +3,7 @@ using Xunit;
 // Issue 9: two players on one device (--pvp): character select, ready, the match, time over.
 public class PvpTests
 {
-	static string Nums(string output) =>
-		string.Join(" ", output.Split('\n').Select(l => l.Trim()).Where(l => int.TryParse(l, out _)));
+	static string Nums(string output) => HostRun.Values(output, false);
 
 	const string Match = "wait 8; screen; call GameManager.PVPCharSelect; call GameManager.SetCharacterIndex 1 1; call GameManager.SetCharacterIndex 2 2; " +
 		"call GameManager.PVPPlayerReadyToggle 1; call GameManager.PVPPlayerReadyToggle 1; call GameManager.PVPPlayerReadyToggle 2; call GameManager.GetPlayer; " +

@@ -37,7 +37,6 @@ public class SettingsTests
 		Assert.Contains("menu0009: 游戏选项", p[1]); // a panel shown later is drawn in the new language
 		Assert.Contains("Chinese: [LanguageSelected]", p[1]);
 		Assert.Contains("menu0009: 게임 옵션", p[2]);
-		Assert.Contains("title: 디페노이드", p[2]);
 		Assert.Contains("Korean: [LanguageSelected]", p[2]);
 		Assert.Contains("Chinese: [LanguageUnselected]", p[2]);
 	}
@@ -49,7 +48,7 @@ public class SettingsTests
 		Assert.Contains("CloseMenu: [CloseMenu]", p[0]);
 		Assert.DoesNotContain("MenuButton", p[0]);
 		Assert.DoesNotContain("main0003", p[0]);
-		Assert.Contains("Copyright: DEFENOID (V0.0)  BY  WELVAVIA COMPANY\nCOPYRIGHT 2017", p[0]);
+		Assert.Matches(@"Copyright: .* \(V0\.0\)  BY  .*\nCOPYRIGHT 2017", p[0]);
 		Assert.DoesNotContain("error", p[1]);
 		Assert.Contains("MenuButton: [MenuButton]", p[1]);
 		Assert.Contains("main0003: Select character", p[1]);

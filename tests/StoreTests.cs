@@ -9,9 +9,7 @@ public class StoreTests
 	// Seven games, each ended at once and back to character select: the interstitial's count (4 to 7) runs out.
 	static readonly string Games = string.Concat(Enumerable.Repeat("call GameManager.PlayGameEasy; wait 0.5; call GameManager.PlayerDead; wait 3; call GameManager.CharSelect; wait 0.5; ", 7));
 
-	// What the `call`s printed: the lines that are a bare number or bool.
-	static string Values(string output) => string.Join(" ", output.Split('\n').Select(l => l.Trim())
-		.Where(l => l.Length > 0 && (int.TryParse(l, out _) || l == "True" || l == "False")));
+	static string Values(string output) => HostRun.Values(output);
 
 	static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
 

@@ -3,17 +3,9 @@ using Xunit;
 // Issue 8: the first-start tutorial leads into guided training; the training area.
 public class TrainingTests
 {
-	// The values the `call`s printed, in order (lines that are a whole number).
-	static string Nums(string output) =>
-		string.Join(" ", output.Split('\n').Select(l => l.Trim()).Where(l => int.TryParse(l, out _)));
+	static string Nums(string output) => HostRun.Values(output, false);
 
-	static string DataDone(string prefs)
-	{
-		var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "i\tisPlayedTutorial\t1\ni\tisPlayedTutorialReward\t1\n" + prefs);
-		return data;
-	}
+	static string DataDone(string prefs) => HostRun.Played(prefs);
 
 	[Fact]
 	public void TutorialStepsLeadIntoGuidedTrainingWithItsPopupsAndGroggyRevive()
