@@ -82,17 +82,19 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
 
-			foreach (var mb in Behaviours())
+			// One snapshot serves the whole frame: what is made later in it starts next frame, as in Unity.
+			var behaviours = Behaviours();
+			foreach (var mb in behaviours)
 				if (!mb.started && mb.onEnabled && !mb.destroyed)
 				{
 					mb.started = true;
 					if (Send(mb, "Start") is IEnumerator e) StartCoroutine(mb, e, "Start");
 				}
 			Triggers();
-			foreach (var mb in Behaviours()) if (mb.started && mb.onEnabled && !mb.destroyed) Send(mb, "Update");
+			foreach (var mb in behaviours) if (mb.started && mb.onEnabled && !mb.destroyed) Send(mb, "Update");
 			RunInvokes();
 			ResumeRoutines(false);
-			foreach (var mb in Behaviours()) if (mb.started && mb.onEnabled && !mb.destroyed) Send(mb, "LateUpdate");
+			foreach (var mb in behaviours) if (mb.started && mb.onEnabled && !mb.destroyed) Send(mb, "LateUpdate");
 			ResumeRoutines(true);
 			FlushDestroy(false);
 			Input.EndFrame();
