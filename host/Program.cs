@@ -43,6 +43,7 @@ public static class Program
 			case "wait":
 				for (int n = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60); n > 0 && !quit; n--) Engine.Frame();
 				break;
+			case "click": Click(words[1]); break;
 			case "call": Call(words[1], words.Skip(2).ToArray()); break;
 			case "axis": ControlFreak2.CF2Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); break;
 			case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); Engine.Frame(); break;
@@ -60,6 +61,15 @@ public static class Program
 
 	static T On<T>(string name) where T : Component =>
 		UnityEngine.Object.FindObjectsOfType(typeof(T), true).Cast<T>().First(c => c.gameObject.name == name);
+
+	// `click Name`: a tap reaches only a button that is shown, enabled and interactable; of several, the one shown.
+	static void Click(string name)
+	{
+		var button = UnityEngine.Object.FindObjectsOfType(typeof(Button), true).Cast<Button>()
+			.FirstOrDefault(b => b.gameObject.name == name && b.gameObject.activeInHierarchy && b.enabled && b.interactable);
+		if (button == null) Console.WriteLine(name + ": not clickable");
+		else button.onClick.Invoke();
+	}
 
 	// `call [Name:]Class.Method args`: the method of the scene's component, as a button or another control calls it.
 	static void Call(string target, string[] args)

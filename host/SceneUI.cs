@@ -149,7 +149,7 @@ public static class SceneUI
 			page.AddComponent<UICharacterSelectPage>().Set("image", Img("Character", page.transform))
 				.Set("newIcon", Img("New", page.transform)).Set("heroClassText", Txt("HeroClass", page.transform));
 		}
-		Btn("TrainingButton", charUI.transform, gm.TraningStart, "main0004");
+		if (!pvp) Btn("TrainingButton", charUI.transform, gm.TraningStart, "main0004");
 		var addHp = Go("AddHpButtons", charUI.transform);
 		Btn("AddHpAd", addHp.transform, ads.ShowAddHpAd, "main0001");
 		Btn("AddHpCoin", addHp.transform, dm.SetAdditionalHpByCoin, "main0002");
@@ -310,7 +310,8 @@ public static class SceneUI
 		var dual = Go("DualGift", giftUI.transform);
 		var fail = Go("FailReward", giftUI.transform);
 		Texts(fail.transform, "gift0001");
-		gift.Set("highlightObject", Img("Highlight", giftUI.transform).gameObject).Set("prizeGroupObject", prize)
+		var highlight = Img("Highlight", giftUI.transform).gameObject;
+		gift.Set("highlightObject", highlight).Set("prizeGroupObject", prize)
 			.Set("prizeBoxImage", Btn("PrizeBox", prize.transform, gift.ShowPrize).GetComponent<Image>()).Set("prizeImage", Img("PrizeCharacter", prize.transform))
 			.Set("prizeNameText", Txt("PrizeName", prize.transform)).Set("newImage", Img("New", prize.transform))
 			.Set("normalPrizeBoxSprite", new Sprite { name = "NormalPrizeBox" }).Set("specialPrizeBoxSprite", new Sprite { name = "SpecialPrizeBox" })
@@ -320,7 +321,7 @@ public static class SceneUI
 			.Set("failRewardGroupObject", fail).Set("failRewardImage", Img("Icon", fail.transform)).Set("failRewardCountText", Txt("Count", fail.transform))
 			.Set("dualGiftGroupObject", dual).Set("dualGiftImage1", Img("Icon1", dual.transform)).Set("dualGiftCountText1", Txt("Count1", dual.transform))
 			.Set("dualGiftImage2", Img("Icon2", dual.transform)).Set("dualGiftCountText2", Txt("Count2", dual.transform));
-		Btn("Close", giftUI.transform, gift.CloseSelf);
+		Btn("Close", highlight.transform, gift.CloseSelf); // shown with the prize or the gift, not over the shut box
 
 		// Guides: the first-launch tutorial (language, welcome, then training) and the menu guide after its reward.
 		var guideUI = Go("GuideUI", canvas, !pvp); // the PVP scene has no guide: GameManager waits for UIGuide only in Normal mode

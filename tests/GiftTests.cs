@@ -101,10 +101,11 @@ public class GiftTests
 	[Fact]
 	public void CharacterAlreadyOwnedPaysCoinsBack()
 	{
-		var o = HostRun.Run(Menu + "call NormalGiftBox.OpenGift; wait 1; call UIGiftManager.ShowPrize; screen; call DataManager.GetCoin; call UIGiftManager.CloseSelf; " +
+		var o = HostRun.Run(Menu + "click NormalGiftBox; wait 1; click Close; click PrizeBox; screen; call DataManager.GetCoin; click Close; " +
 			"call SpecialGiftBox.OpenGift; wait 1; call UIGiftManager.ShowPrize; call DataManager.GetCoin",
 			data: Data("i coin 1000", "i goldKey 1", "s retentiveCharacterIndexNames " + All));
 		Assert.Equal("300 1300", Values(o));
+		Assert.Contains("Close: not clickable", o); // no Close over the shut box, where the coins are not paid back yet
 		Assert.Contains("gift0001: Characters already possessed", o);
 		Assert.Contains("Count: +300", o);
 	}

@@ -50,6 +50,15 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void AClickReachesOnlyAButtonThatIsShownAndInteractable()
+	{
+		var o = Run("call GameManager.SetCharacterIndex 3; wait 2; click StartButton; call GameManager.SetCharacterIndex 0; wait 2; "
+			+ "click StartButton; wait 0.1; click Hard; click Easy; wait 0.1; call GameManager.GetLevel");
+		Assert.Contains("StartButton: not clickable\nHard: not clickable\n", o); // a locked character's START, a locked difficulty
+		Assert.Equal(new double[] { 1 }, Nums(o));
+	}
+
+	[Fact]
 	public void TheDifficultyPanelOpensEasyAndTheRestWhenUnlocked()
 	{
 		var o = Run("call GameManager.DifficultySelect; wait 0.1; screen; call DataManager.UnlockDifficultyLevel Normal; "

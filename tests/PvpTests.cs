@@ -34,6 +34,7 @@ public class PvpTests
 		var output = HostRun.Run(Match + "call GameManager.PVPTimeOver; axis Horizontal2 1; wait 2; " +
 			"call DataManager.GetPvpScore PlayerTeam1; call DataManager.GetPvpScore PlayerTeam2", "--pvp");
 		Assert.DoesNotContain("guide0000", output);
+		Assert.DoesNotContain("TrainingButton", output);
 		Assert.Contains("main0003: Select character", output);
 		Assert.Equal("2 -1 2 -1", Nums(output));
 	}
