@@ -50,6 +50,7 @@ public class GameManager : MonoBehaviour
     private Player player2; // PVP 시 사용되는 플레이어 2
     private bool isReadyPlayerTeam = false; // PVP 플레이어 팀 레디 여부
     private bool isReadyPlayerTeam2 = false; // PVP 플레이어 팀2 레디 여부
+    [SerializeField] private float pvpMatchTime = 60f; // PVP match length in seconds, then PVPTimeOver
 
     private void Awake()
 	{
@@ -117,6 +118,7 @@ public class GameManager : MonoBehaviour
 	{
         gameState = GameState.CharacterSelect;
         GameEventManager.TriggerCharSelect();
+        CancelInvoke("PVPTimeOver");
 
         if (gameMode == GameMode.Normal)
             CharacterPreview();
@@ -293,6 +295,7 @@ public class GameManager : MonoBehaviour
     {
         gameState = GameState.PVPReady;
         GameEventManager.TriggerPVPReady();
+        isReadyPlayerTeam = isReadyPlayerTeam2 = false;
 
         PVPStart();
     }
@@ -302,6 +305,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void PVPStart()
     {
+        PlayGroundClear();
         gameState = GameState.PVPStart;
         GameEventManager.TriggerPVPStart();
             
@@ -311,6 +315,7 @@ public class GameManager : MonoBehaviour
 		player.SetInit(false, PlayerTeam.PlayerTeam1);
         player2 = Instantiate(characterList[selectCharacterIndex2], playerSpawnPosition[1], characterList[selectCharacterIndex].transform.rotation, playGroundT);
 		player2.SetInit(false, PlayerTeam.PlayerTeam2);
+        Invoke("PVPTimeOver", pvpMatchTime);
 	}
 
     public void PVPTimeOver()
@@ -430,7 +435,8 @@ public class GameManager : MonoBehaviour
     public void CheckSelectCharacterPlayBtnGroup()
     {
         // UI 갱신
-        uiManager2D.SetPlayBtnGroup();
+        if (gameMode == GameMode.PVP) uiManager2D.SetPVPBtnGroup();
+        else uiManager2D.SetPlayBtnGroup();
     }
 
     /// <summary>
