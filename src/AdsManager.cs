@@ -303,7 +303,7 @@ public class AdsManager : MonoBehaviour
         // The reward is applied half a second after the video result arrives.
         yield return new WaitForSeconds(0.5f);
 
-        DataManager.instance.SetAdditionalHp();
+        DataManager.instance.SetAdditionalHpByAd();
     }
 
     IEnumerator OpenAdGiftDelay()

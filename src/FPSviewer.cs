@@ -25,9 +25,9 @@ public class FPSviewer : UnityEngine.MonoBehaviour
     /// </summary>
     void Update()
     {
-        this.timeleft -= Time.deltaTime;
-        // Scaled by timeScale, so the display reads 0 while the game is paused with timeScale 0.
-        this.accum += Time.timeScale / Time.deltaTime;
+        this.timeleft -= Time.unscaledDeltaTime;
+        // Scaled by timeScale over the real frame time, so the display reads 0 while the game is paused with timeScale 0.
+        this.accum += Time.timeScale / Time.unscaledDeltaTime;
         ++this.frames;
 
         if (this.timeleft <= 0f)

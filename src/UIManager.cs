@@ -79,7 +79,7 @@ public class UIManager : MonoBehaviour {
       // Back first closes an open selection popup. Only when no popup is showing does it act on
       // the current screen.
       if (PopupManager.instance.IsSelectionPopupShowing()) {
-        PopupManager.instance.HideSelectionPopup();
+        PopupManager.instance.ClickNo();
       }
       else {
         if (characterSelectUI.activeInHierarchy) {
@@ -89,7 +89,7 @@ public class UIManager : MonoBehaviour {
           HideMenuUI();
         }
         else if (difficultySelectUI.activeInHierarchy) {
-          SetMainUI();
+          GameManager.instance.CharSelect();
         }
         else if (pauseMenuUI.activeInHierarchy) {
           GameManager.instance.ResumeGame();

@@ -39,19 +39,23 @@ public class EndOfRunTests
 	public void BackButtonActsOnTheScreenShown()
 	{
 		var s = Screens("key Escape; screen; key Escape; screen; call UIManager.ShowMenuUI; key Escape; screen; "
-			+ "call GameManager.DifficultySelect; key Escape; screen; " + Easy + "wait 1; key Escape; screen; key Escape; screen; "
-			+ LoseHp + GiveUp + "key Escape; screen", Data());
+			+ "click StartButton; key Escape; call GameManager.GetPlayer; click MenuButton; key Escape; screen; " + Easy + "wait 1; key Escape; screen; "
+			+ "key Escape; screen; " + LoseHp + GiveUp + "key Escape; screen; key Escape; click BackToMain; click TrainingButton; wait 1; "
+			+ "click FinishTraining; key Escape; screen", Data());
 		Assert.Contains("Text: Quit the game?", s[1]);                 // character select: asks to quit
 		Assert.DoesNotContain("Quit the game?", s[2]);                 // an open popup closes first
 		Assert.Contains("StartButton: [StartButton]", s[3]);           // the menu closes
 		Assert.DoesNotContain("CloseMenu", s[3]);
-		Assert.Contains("StartButton: [StartButton]", s[4]);           // the difficulty screen is left
+		Assert.Contains("n_ch_0000_normal(Clone) (Player)", s[3]);     // the difficulty screen is left for character select
+		Assert.Contains("StartButton: [StartButton]", s[4]);           // and the menu closes back to it
 		Assert.DoesNotContain("diff0012", s[4]);
 		Assert.Contains("Resume: [Resume]", s[5]);                     // a run pauses
 		Assert.DoesNotContain("Resume", s[6]);                         // and resumes
 		Assert.Contains("PauseButton: [PauseButton]", s[6]);
 		Assert.Contains("over0001: Game Over", s[7]);                  // game over: asks to quit
 		Assert.Contains("Text: Quit the game?", s[7]);
+		Assert.DoesNotContain("Finish training?", s[8]);               // a popup closes as No does: the joystick comes back
+		Assert.Contains("Controller: [Controller]", s[8]);
 	}
 
 	[Fact]

@@ -133,6 +133,14 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void DebugPanelCountsTheAddLifeAdAndShowsTheFrameRateAfterAPause()
+	{
+		var output = HostRun.Run(Start + "click AddHpAd; wait 1.5; click StartButton; click Easy; wait 1; click PauseButton; wait 1; click Resume; wait 1; screen", "--debug");
+		Assert.Contains("\n addHpAdUseCount : 1\n", output);
+		Assert.Matches(@"FPS: \d+ FPS", output);
+	}
+
+	[Fact]
 	public void WithoutDebugModeThereIsNoDebugPanel()
 	{
 		var output = HostRun.Run(Start + "screen; call UIDebug.AddCoinAndGoldKeyForDebug; call UIDebug.UnlockAll; call DataManager.GetCoin; "
