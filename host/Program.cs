@@ -1,6 +1,7 @@
 // The start: does Unity's part. Builds scene 0 (the intro, which loads the game scene), then reads the
 // player's commands from standard input and runs frames only as `wait` says.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -59,14 +60,16 @@ public static class Program
 		}
 	}
 
-	static T On<T>(string name) where T : Component =>
-		UnityEngine.Object.FindObjectsOfType(typeof(T), true).Cast<T>().First(c => c.gameObject.name == name);
+	// The scene's components of a type, on GameObject name (any name when null), the shown ones first.
+	static IEnumerable<Component> Named(Type type, string name) => UnityEngine.Object.FindObjectsOfType(type, true).Cast<Component>()
+		.Where(c => name == null || c.gameObject.name == name).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1);
+
+	static T On<T>(string name) where T : Component => Named(typeof(T), name).Cast<T>().First();
 
 	// `click Name`: a tap reaches only a button that is shown, enabled and interactable; of several, the one shown.
 	static void Click(string name)
 	{
-		var button = UnityEngine.Object.FindObjectsOfType(typeof(Button), true).Cast<Button>()
-			.FirstOrDefault(b => b.gameObject.name == name && b.gameObject.activeInHierarchy && b.enabled && b.interactable);
+		var button = Named(typeof(Button), name).Cast<Button>().FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable);
 		if (button == null) Console.WriteLine(name + ": not clickable");
 		else button.onClick.Invoke();
 	}
@@ -79,9 +82,7 @@ public static class Program
 		int dot = target.LastIndexOf('.');
 		string className = target.Substring(0, dot), methodName = target.Substring(dot + 1);
 		var type = typeof(GameManager).Assembly.GetType(className) ?? throw new Exception("no class " + className);
-		var component = UnityEngine.Object.FindObjectsOfType(type, true).Cast<Component>()
-			.Where(c => objectName == null || c.gameObject.name == objectName)
-			.OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		var component = Named(type, objectName).FirstOrDefault();
 		var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
 			.Where(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && m.GetParameters().Length >= args.Length)
 			.OrderBy(m => m.GetParameters().Length).FirstOrDefault() ?? throw new Exception("no method " + target);

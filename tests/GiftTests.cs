@@ -3,8 +3,7 @@ using Xunit;
 // Issue 5: missions, the free and ad gifts, the character boxes, coupons and the to-do marks.
 public class GiftTests
 {
-	const string Start = "wait 8; call UIGuide.HideGuide; ";
-	const string Menu = Start + "call UIManager.ShowMenuUI; wait 1; ";
+	const string Start = HostRun.Start, Menu = HostRun.Menu;
 	const string All = "n_ch_0000_normal|a_ch_0003_normal|d_ch_0003_unique|i_ch_0003_legend|n_ch_0006_unique";
 
 	// A --data folder standing for an earlier state: "type key value" lines (PlayerPrefs.txt).

@@ -4,6 +4,10 @@ using System.Diagnostics;
 // and returns what it printed.
 static class HostRun
 {
+	// The start as far as character select, with the first start's guide closed; then the menu opened.
+	public const string Start = "wait 8; call UIGuide.HideGuide; ";
+	public const string Menu = Start + "call UIManager.ShowMenuUI; wait 1; ";
+
 	public static string Run(string commands, string args = "", string data = null)
 	{
 		data ??= Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

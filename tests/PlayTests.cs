@@ -9,7 +9,7 @@ public class PlayTests
 	const string Level3Boss = "call SpawnManager.SpawnBoss; call SpawnManager.SetNextGhostSpawnTime 60; wait 0.1; call Boss.Damage 10; wait 0.1; "
 		+ "call SpawnManager.SpawnBoss; wait 0.1; call Boss.Damage 20; wait 0.1; call SpawnManager.SpawnBoss; wait 0.1";
 
-	static string Run(string commands, string args = "") => HostRun.Run("wait 8; call UIGuide.HideGuide; " + commands, args);
+	static string Run(string commands, string args = "") => HostRun.Run(HostRun.Start + commands, args);
 
 	// The numbers that `call` printed, in order.
 	static double[] Nums(string output) => output.Split('\n')

@@ -3,7 +3,7 @@ using Xunit;
 // Issue 7: settings, language, menu, popups, web links, debug panel and saved data, through the host's scene.
 public class SettingsTests
 {
-	const string Start = "wait 8; call UIGuide.HideGuide; ";
+	const string Start = HostRun.Start;
 	// Prints a line of its own ("5", the play stage radius) between two screens.
 	const string Mark = "; call GameManager.GetPlayStageRadiusWidth; ";
 

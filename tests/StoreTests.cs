@@ -3,8 +3,7 @@ using Xunit;
 // Issue 6: the in-app store on the billing stand-in: prices, purchases, restore, remove-ads.
 public class StoreTests
 {
-	const string Start = "wait 8; call UIGuide.HideGuide; ";
-	const string Menu = Start + "call UIManager.ShowMenuUI; wait 1; ";
+	const string Start = HostRun.Start, Menu = HostRun.Menu;
 	const string Failed = "Text: <color=#FF0000>Purchase failed: unknown item code</color>";
 	// Seven games, each ended at once and back to character select: the interstitial's count (4 to 7) runs out.
 	static readonly string Games = string.Concat(Enumerable.Repeat("call GameManager.PlayGameEasy; wait 0.5; call GameManager.PlayerDead; wait 3; call GameManager.CharSelect; wait 0.5; ", 7));
