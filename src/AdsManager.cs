@@ -66,6 +66,12 @@ public class AdsManager : MonoBehaviour
         isReady = true;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.CharSelect -= CharSelect;
+        GameEventManager.GameOver -= GameOver;
+    }
+
     void CharSelect()
     {
         AdmobInterstitialAdCheck();
@@ -403,7 +409,8 @@ public class AdsManager : MonoBehaviour
         }
         else
         {
-            // When nothing is loaded, this call only starts a new request; no ad appears now.
+            // When nothing is loaded, the unloaded one is destroyed and a new request starts; no ad appears now.
+            interstitialAd.Destroy();
             RequestInterstitialAd();
         }
     }

@@ -111,6 +111,14 @@ public class Boss : MonoBehaviour {
 		easyShootSkillIdxNum = 0;
 	}
 
+	void OnDestroy() {
+		GameEventManager.TraningStart -= TraningStart;
+		GameEventManager.GameReady -= GameReady;
+		GameEventManager.GameStart -= GameStart;
+		GameEventManager.GameContinueAsk -= GameContinueAsk;
+		GameEventManager.GameOver -= GameOver;
+	}
+
 	void Update() {
 		if (isMove) {
 			if (player == null) {
@@ -533,7 +541,7 @@ public class Boss : MonoBehaviour {
 			spawnCoinCount = 5;
 		}
 		else if (number < defaultCoinDropProb + level) {
-			spawnCoinCount = (int)(defaultCoinDropCount + Mathf.Ceil(level / 3));
+			spawnCoinCount = (int)(defaultCoinDropCount + Mathf.Ceil(level / 3f));
 		}
 		for (int i = 0; i < spawnCoinCount; i++) {
 			SpawnManager.instance.SpawnCoin(transform);

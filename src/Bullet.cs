@@ -62,6 +62,12 @@ public class Bullet : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.SetLevel -= SetLevel;
+        GameEventManager.GameContinue -= GameContinue;
+    }
+
     void Update()
     {
         if(isWallUnsafe == false && wallUnsafeTime < Time.time)
@@ -143,7 +149,7 @@ public class Bullet : MonoBehaviour
 
             if (target.GetTeam() != team)
             {
-                target.SetBullet(team, target.GetBulletType());
+                target.SetBullet(team, target.GetBulletType(), 0, true, playerTeam);
                 Vector2 targetPos = (Vector2)(target.transform.position + (target.transform.position - transform.position).normalized);
                 target.TargetPositionShot(targetPos, 0f);     
 

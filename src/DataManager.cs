@@ -265,6 +265,22 @@ public class DataManager : MonoBehaviour
         print("RuntimePlatform : " + Application.platform);
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.CharSelect -= CharSelect;
+        GameEventManager.GuideTraningStart -= GuideTraningStart;
+        GameEventManager.TraningStart -= TraningStart;
+        GameEventManager.SetLevel -= SetLevel;
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.GameContinueAsk -= GameContinueAsk;
+        GameEventManager.GameContinue -= GameContinue;
+        GameEventManager.GameOver -= GameOver;
+        GameEventManager.PVPCharSelect -= PVPCharSelect;
+        GameEventManager.PVPReady -= PVPReady;
+        GameEventManager.PVPStart -= PVPStart;
+        GameEventManager.PVPTimeOver -= PVPTimeOver;
+    }
+
     void Update()
     {
         if(gameState == Assets.Scripts.GameState.Playing)
@@ -834,13 +850,13 @@ public class DataManager : MonoBehaviour
     public void AddUseCoinCount(int _count)
     {
         publicData.usedCoin += _count;
-        ObscuredPrefs.SetInt("useCoinCount", publicData.usedCoin);
+        ObscuredPrefs.SetInt("usedCoin", publicData.usedCoin);
     }
 
     public void AddUseGoldKeyCount(int _count)
     {
         publicData.usedGoldKey += _count;
-        ObscuredPrefs.SetInt("useGoldKeyCount", publicData.usedGoldKey);
+        ObscuredPrefs.SetInt("usedGoldKey", publicData.usedGoldKey);
     }
 
     public float GetTotalPlayTime()
@@ -1210,7 +1226,7 @@ public class DataManager : MonoBehaviour
         switch (_gameDifficulty)
         {
             case GameDifficulty.Easy:
-                _difficulty = topPlayDataNormal.displayLevel;
+                _difficulty = topPlayDataEasy.displayLevel;
                 break;
             case GameDifficulty.Normal:
                 _difficulty = topPlayDataNormal.displayLevel;

@@ -53,6 +53,16 @@ public class Enemy : MonoBehaviour
     difficultyLevels = GameManager.instance.GetDifficultyLevels();
   }
 
+  void OnDestroy()
+  {
+    GameEventManager.TraningStart -= TraningStart;
+    GameEventManager.GameReady -= GameReady;
+    GameEventManager.GameStart -= GameStart;
+    GameEventManager.SetLevel -= SetLevel;
+    GameEventManager.GameContinue -= GameContinue;
+    GameEventManager.GameOver -= GameOver;
+  }
+
   void Update()
   {
     if (isCircularMovement)
@@ -212,6 +222,10 @@ public class Enemy : MonoBehaviour
     if (_moveTimeCounter < 0)
     {
       moveTimeCounter = UnityEngine.Random.Range(0f, 6.6f);
+    }
+    else
+    {
+      moveTimeCounter = _moveTimeCounter;
     }
 
     moveCircleWidth = GameManager.instance.GetPlayStageRadiusWidth();

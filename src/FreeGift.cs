@@ -32,7 +32,7 @@ public class FreeGift : MonoBehaviour {
 
     void OnDisable()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
     }
 
     /// <summary>

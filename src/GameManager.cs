@@ -313,7 +313,7 @@ public class GameManager : MonoBehaviour
 
         player = Instantiate(characterList[selectCharacterIndex], playerSpawnPosition[0], characterList[selectCharacterIndex].transform.rotation, playGroundT);
 		player.SetInit(false, PlayerTeam.PlayerTeam1);
-        player2 = Instantiate(characterList[selectCharacterIndex2], playerSpawnPosition[1], characterList[selectCharacterIndex].transform.rotation, playGroundT);
+        player2 = Instantiate(characterList[selectCharacterIndex2], playerSpawnPosition[1], characterList[selectCharacterIndex2].transform.rotation, playGroundT);
 		player2.SetInit(false, PlayerTeam.PlayerTeam2);
         Invoke("PVPTimeOver", pvpMatchTime);
 	}
@@ -451,7 +451,7 @@ public class GameManager : MonoBehaviour
         if (gameMode == GameMode.PVP)
         {
             // 2P 2번 위치
-            player2 = Instantiate(characterList[selectCharacterIndex2], playerSpawnPosition[1], characterList[selectCharacterIndex].transform.rotation, playGroundT);
+            player2 = Instantiate(characterList[selectCharacterIndex2], playerSpawnPosition[1], characterList[selectCharacterIndex2].transform.rotation, playGroundT);
             player2.SetInit(true, PlayerTeam.PlayerTeam2);
         }
         else

@@ -27,6 +27,14 @@ public class Ghost : MonoBehaviour
     GameEventManager.GameOver += GameOver;
   }
 
+  void OnDestroy()
+  {
+    GameEventManager.SetLevel -= SetLevel;
+    GameEventManager.GameContinueAsk -= GameContinueAsk;
+    GameEventManager.GameContinue -= GameContinue;
+    GameEventManager.GameOver -= GameOver;
+  }
+
   void Update()
   {
     if (isMove)
@@ -102,6 +110,7 @@ public class Ghost : MonoBehaviour
   void GameOver()
   {
     StopMovement();
+    StopShootingTimer();
   }
 
   public void StartSpawnAnimation()

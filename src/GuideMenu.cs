@@ -23,10 +23,11 @@ public class GuideMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears only the guide panels. coverBg keeps whatever state the caller set.
+    /// Clears only the guide panels and drops a pending step four. coverBg keeps whatever state the caller set.
     /// </summary>
     private void hideAllGuide()
     {
+        CancelInvoke();
         guide1.SetActive(false);
         guide2.SetActive(false);
         guide3.SetActive(false);

@@ -20,6 +20,11 @@ public class LanguageButton : MonoBehaviour {
         GameEventManager.LanguageChange += LanguageChange;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.LanguageChange -= LanguageChange;
+    }
+
     void OnEnable()
     {
         LanguageChange();

@@ -17,6 +17,12 @@ public class LanguageChanger : MonoBehaviour {
         {
             txt = GetComponent<Text>();
         }
+        LanguageChange();
+    }
+
+    void OnDestroy()
+    {
+        GameEventManager.LanguageChange -= LanguageChange;
     }
 
     void OnEnable()
@@ -26,7 +32,7 @@ public class LanguageChanger : MonoBehaviour {
 
     /// <summary>
     /// OnEnable runs before Start on the first enable, so txt may still be null here. The null
-    /// check then skips the update.
+    /// check then skips the update, and Start makes it once txt is found.
     /// </summary>
     private void LanguageChange()
     {

@@ -47,6 +47,12 @@ public class LaserAim : MonoBehaviour
         lineRenderer.endWidth = lineWidth;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.SetLevel -= SetLevel;
+        GameEventManager.GameContinue -= GameContinue;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -103,6 +103,12 @@ public class MissionManager : MonoBehaviour
         isReady = true;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.CharSelect -= this.CharSelect;
+        GameEventManager.GameOver -= this.GameOver;
+    }
+
 
     #region Event
 

@@ -32,7 +32,7 @@ public class MissionScoreRecive : MonoBehaviour {
 
     private void OnDisable()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
     }
 
 
@@ -114,7 +114,7 @@ public class MissionScoreRecive : MonoBehaviour {
     /// </summary>
     private void SetLockMode()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
 
         if (lockObj != null)
         {
@@ -168,7 +168,7 @@ public class MissionScoreRecive : MonoBehaviour {
     /// </summary>
     private void SetIngMode()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
 
         if (lockObj != null)
         {
@@ -197,7 +197,7 @@ public class MissionScoreRecive : MonoBehaviour {
     /// </summary>
     private void SetReciveMode()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
 
         if (lockObj != null)
         {

@@ -36,7 +36,7 @@ public class NormalGiftBox : MonoBehaviour {
 
     void OnDisable()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
     }
 
     /// <summary>

@@ -451,7 +451,7 @@ public class Player : MonoBehaviour {
 			CombatTextManager.instance.Show("-" + _damage, transform.position, Color.magenta);
 			DataManager.instance.AddDataPvpScore(1, (playerTeam == PlayerTeam.PlayerTeam1) ? PlayerTeam.PlayerTeam2 : PlayerTeam.PlayerTeam1);
 		} else {
-			if (isGhostMode) {
+			if (isGhostMode || isGroggyMode) {
 				return;
 			}
 			

@@ -22,6 +22,16 @@ public class PlayerBody : MonoBehaviour {
 		GameEventManager.GameOver			+= GameOver;
 	}
 
+	void OnDestroy () {
+		GameEventManager.CharSelect			-= CharSelect;
+		GameEventManager.DifficultySelect	-= DifficultySelect;
+		GameEventManager.GameReady			-= GameReady;
+		GameEventManager.GameStart			-= GameStart;
+		GameEventManager.GameContinueAsk	-= GameContinueAsk;
+		GameEventManager.GameContinue		-= GameContinue;
+		GameEventManager.GameOver			-= GameOver;
+	}
+
 	void Update () {
 
 	}

@@ -86,6 +86,13 @@ public class PopupManager : MonoBehaviour {
         GameEventManager.GameOver += GameOver;
     }
 
+    void OnDestroy() {
+        GameEventManager.CharSelect -= CharSelect;
+        GameEventManager.GuideTraningStart -= GuideTraningStart;
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.GameOver -= GameOver;
+    }
+
     void SetStartPopup()
     {
         isStartPopup = true;
@@ -105,6 +112,7 @@ public class PopupManager : MonoBehaviour {
     {
         gameState = GameState.Traning;
         CancelInvoke();
+        if (!isStartPopup) Invoke("SetStartPopup", 1f);
         Invoke("ShowGuidePopupWelcomeTraning", 1f);
     }
 
@@ -509,6 +517,7 @@ public class PopupManager : MonoBehaviour {
     //click
     public void ClickYes()
     {
+        if(controllerUI != null) controllerUI.SetActive(isControllerActived);
         if (ClickYesEvent != null)
         {
             ClickYesEvent();
@@ -693,7 +702,10 @@ public class PopupManager : MonoBehaviour {
 
     public void ShowGuidePopupExitTraning()
     {
-        ShowGuidePopup(LanguageManager.instance.GetLanguage("pop0027"), true);
+        if (gameState == GameState.Traning)
+        {
+            ShowGuidePopup(LanguageManager.instance.GetLanguage("pop0027"), true);
+        }
     }
 
     public void ShowGuidePopupWallTouch()

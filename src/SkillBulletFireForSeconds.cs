@@ -75,7 +75,7 @@ public class SkillBulletFireForSeconds : MonoBehaviour
 
                     if (firePerRotation != 0.0f)
                     {
-                        transform.Rotate(new Vector3(0, 0, transform.localRotation.z + firePerRotation), Space.Self);
+                        transform.Rotate(new Vector3(0, 0, firePerRotation), Space.Self);
                     }
                 }   
             }
@@ -215,7 +215,7 @@ public class SkillBulletFireForSeconds : MonoBehaviour
             }
             tempLaser.transform.position = spawnposition;
             
-            tempLaser.SetLaser(Team.Enemy, 0, 0.0f);
+            tempLaser.SetLaser(team, 0, 0.0f);
 
             Vector2 insideCircleTargetPos = Vector2.zero;
             if (_aimT == null) // 대상이 없으면~

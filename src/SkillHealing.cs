@@ -21,7 +21,7 @@ public class SkillHealing : MonoBehaviour
 
     private void SetInit()
     {
-        player.Healing(healingNum);
+        if (player != null) player.Healing(healingNum);
         DestroySelf();
     }
 

@@ -88,9 +88,9 @@ public class SkillItemBomb : MonoBehaviour
                 }
             }
         }
-        if (isPlayer)
+        if (isPlayer && _col.CompareTag("Player"))
         {
-            GameManager.instance.GetPlayer(PlayerTeam.PlayerTeam1).Damage(power);
+            _col.GetComponent<Player>().Damage(power);
         }
         if (isPlayeBullet)
         {

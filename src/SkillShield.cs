@@ -102,7 +102,7 @@ public class SkillShield : MonoBehaviour
             
             if (hitBulletScript.GetTeam() != Team.Player)
             {   // 플레이어가 아닌 경우
-                hitBulletScript.SetBullet(Team.Player, hitBulletScript.GetBulletType(), 0, true, PlayerTeam.PlayerTeam1, false);
+                hitBulletScript.SetBullet(Team.Player, hitBulletScript.GetBulletType(), 0, true, playerTeam, false);
                 Vector2 targetPos = hitBulletScript.transform.position + (hitBulletScript.transform.position - transform.position).normalized;
 
                 hitBulletScript.TargetPositionShot(targetPos, 0);

@@ -187,6 +187,17 @@ public class SoundManager : MonoBehaviour {
         isReady = true;
 	}
 
+	void OnDestroy() {
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.GamePause -= GamePause;
+        GameEventManager.GameResume -= GameResume;
+        GameEventManager.GameContinueAsk -= GameContinueAsk;
+        GameEventManager.GameContinue -= GameContinue;
+        GameEventManager.GameOver -= GameOver;
+        GameEventManager.PVPStart -= GameStart;
+        GameEventManager.PVPTimeOver -= GameOver;
+	}
+
 	void Update()   {
 	
 		efsShieldBlockDelayTime -= Time.deltaTime;

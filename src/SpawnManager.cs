@@ -73,6 +73,21 @@ public class SpawnManager : MonoBehaviour
         isReady = true;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.GuideTraningStart -= GuideTraningStart;
+        GameEventManager.TraningStart -= TraningStart;
+        GameEventManager.CharSelect -= CharSelect;
+		GameEventManager.GameReady -= GameReady;
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.SetLevel -= SetLevel;
+        GameEventManager.GameOver -= GameOver;
+        GameEventManager.PVPCharSelect -= PVPCharSelect;
+        GameEventManager.PVPReady -= PVPReady;
+        GameEventManager.PVPStart -= PVPStart;
+        GameEventManager.PVPTimeOver -= PVPTimeOver;
+    }
+
     void Update()
     {
         if (isSpawning == false)

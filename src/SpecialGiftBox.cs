@@ -37,7 +37,7 @@ public class SpecialGiftBox : MonoBehaviour {
 
     void OnDisable()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
     }
 
     /// <summary>

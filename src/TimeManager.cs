@@ -37,6 +37,14 @@ public class TimeManager : MonoBehaviour {
         isReady = true;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.GameReady -= GameReady;
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.SetLevel -= SetLevel;
+        GameEventManager.GameOver -= GameOver;
+    }
+
 
     void GameReady()
     {
@@ -62,11 +70,11 @@ public class TimeManager : MonoBehaviour {
         playerLifeTime = _lifeTime;
         playerChangedLifeTimeAvailableTime = _timer;
 
-        StopAllCoroutines();
+        StopCoroutine("PlayerLifeTimeSetDefaultCoroutine");
 
         if (_timer > 0f)
         {
-            StartCoroutine(PlayerLifeTimeSetDefaultCoroutine());
+            StartCoroutine("PlayerLifeTimeSetDefaultCoroutine");
         }
     }
     public void SetDefaultPlayerLifeTime()
@@ -84,11 +92,11 @@ public class TimeManager : MonoBehaviour {
         enemyLifeTime = _lifeTime;
         enemyChangedLifeTimeAvailableTime = _timer;
 
-        StopAllCoroutines();
+        StopCoroutine("EnemyLifeTimeSetDefaultCoroutine");
 
         if (_timer > 0f)
         {
-            StartCoroutine(EnemyLifeTimeSetDefaultCoroutine());
+            StartCoroutine("EnemyLifeTimeSetDefaultCoroutine");
         }
     }
     public void SetDefaultEnemyLifeTime()

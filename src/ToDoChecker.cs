@@ -29,7 +29,7 @@ public class ToDoChecker : MonoBehaviour
 
     private void OnDisable()
     {
-        StopCoroutine(CheckCoroutine());
+        StopAllCoroutines();
     }
 
     /// <summary>

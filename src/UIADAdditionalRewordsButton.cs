@@ -15,6 +15,11 @@ public class UIAdAdditionalRewordsButton : MonoBehaviour
         GameEventManager.GameStart += GameStart;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.GameStart -= GameStart;
+    }
+
     void OnEnable()
     {
         // The button hides itself when neither coins nor gold keys were picked. It is left as is

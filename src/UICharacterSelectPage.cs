@@ -26,7 +26,9 @@ public class UICharacterSelectPage : MonoBehaviour
 		CancelInvoke ();
 		if (GameManager.isManagerReady) {
 			SetInit ();
-			InvokeRepeating ("CheckEnable", 3 , 1);
+			if (player != null) {
+				InvokeRepeating ("CheckEnable", 3 , 1);
+			}
 		}
 	}
 

@@ -28,6 +28,13 @@ public class UIDebug : MonoBehaviour {
 		InvokeRepeating ("CheckDebugData", 1f, 1f);
 	}
 
+	void OnDestroy () {
+		GameEventManager.CharSelect -= ShowUI;
+		GameEventManager.DifficultySelect -= HideUI;
+		GameEventManager.TraningStart -= HideUI;
+		GameEventManager.PVPCharSelect -= HideUI;
+	}
+
 	void ShowUI () {
 		buttonGroup.SetActive (true);
 	}

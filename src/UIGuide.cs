@@ -50,6 +50,13 @@ public class UIGuide : MonoBehaviour
         HideGuide();
         isReady = true;
     }
+
+    void OnDestroy()
+    {
+        GameEventManager.CharSelect -= CharSelect;
+        GameEventManager.GuideTraningStart -= GuideTraningStart;
+    }
+
     private void CharSelect()
     {
         if (!isPlayedTutorial)

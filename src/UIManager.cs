@@ -72,6 +72,24 @@ public class UIManager : MonoBehaviour {
     isReady = true;
   }
 
+  void OnDestroy() {
+    GameEventManager.CharSelect -= CharSelect;
+    GameEventManager.GuideTraningStart -= GuideTraningStart;
+    GameEventManager.TraningStart -= TraningStart;
+    GameEventManager.DifficultySelect -= DifficultySelect;
+    GameEventManager.GameReady -= GameReady;
+    GameEventManager.GameStart -= GameStart;
+    GameEventManager.GamePause -= GamePause;
+    GameEventManager.GameResume -= GameResume;
+    GameEventManager.GameContinueAsk -= GameContinueAsk;
+    GameEventManager.GameContinue -= GameContinue;
+    GameEventManager.GameOver -= GameOver;
+    GameEventManager.PVPCharSelect -= PVPCharSelect;
+    GameEventManager.PVPReady -= PVPReady;
+    GameEventManager.PVPStart -= PVPStart;
+    GameEventManager.PVPTimeOver -= PVPTimeOver;
+  }
+
   private void Update() {
     if (Application.platform == RuntimePlatform.Android &&
       isAndroidBackTouchCheck &&

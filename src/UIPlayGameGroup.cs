@@ -17,6 +17,15 @@ public class UIPlayGameGroup : MonoBehaviour
         GameEventManager.GameContinue += GameContinue;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.GamePause -= GamePause;
+        GameEventManager.GameResume -= GameResume;
+        GameEventManager.GameContinueAsk -= GameContinueAsk;
+        GameEventManager.GameContinue -= GameContinue;
+    }
+
     private void GameStart()
     {
         pauseButton.SetActive(true);

@@ -17,6 +17,12 @@ public class UISkillGuageDisplay : MonoBehaviour
         GameEventManager.GameOver += GameOver;
     }
 
+    void OnDestroy()
+    {
+        GameEventManager.GameStart -= GameStart;
+        GameEventManager.GameOver -= GameOver;
+    }
+
     private void Update()
     {
         if (!isDisplay)

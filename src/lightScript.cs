@@ -22,8 +22,8 @@ public class lightScript : MonoBehaviour
     {
         if (Impact)
         {
-            // At 60 fps this subtracts about 60 × 49 × 0.0001 ≈ 0.29 per frame.
-            gameObject.GetComponent<Light>().intensity -= ((1 / Time.deltaTime) * Sqr) * 0.0001f;
+            // Scaled by the frame time: at 60 fps this subtracts about 60 × 49 × 0.0001 ≈ 0.29 per frame.
+            gameObject.GetComponent<Light>().intensity -= ((Time.deltaTime * 60 * 60) * Sqr) * 0.0001f;
 
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {

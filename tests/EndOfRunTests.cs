@@ -113,12 +113,13 @@ public class EndOfRunTests
 	public void NewRecordOnlyAboveTheTopScore()
 	{
 		const string run = Easy + "wait 0.5; call DataManager.AddDataPlayScore {0}; " + LoseHp + GiveUp + "screen; call GameManager.CharSelect; wait 0.5; ";
-		var s = Screens(string.Format(run, 4) + string.Format(run, 12) + "call DataManager.GetTopTotalScore Easy", Data("i\ttotalScoreEasy\t10\n"));
+		var s = Screens(string.Format(run, 4) + string.Format(run, 12) + "call DataManager.GetTopTotalScore Easy; call DataManager.GetDisplayLevel Easy",
+			Data("i\ttotalScoreEasy\t10\ni\tdisplayLevelNormal\t4\n"));
 		Assert.Contains("Value: Top Score : 10\n", s[1]);
 		Assert.DoesNotContain("RECORD", s[1]);
 		Assert.Contains("Value: Top Score : 12\n", s[2]);
 		Assert.Contains("Label: NEW\nRECORD", s[2]);
-		Assert.Equal(12, Last(s[2]));
+		Assert.EndsWith("\n12\n1\n", s[2]); // the top score and, per difficulty, its run's level
 	}
 
 	[Fact]

@@ -124,7 +124,7 @@ public class PlayTests
 			+ "call DataManager.GetDataPlayScore; call Player.GetHp; call GameManager.PlayerDead; call DataManager.GetTotalBlockingCount");
 		Assert.Contains(Shown("Score", 100) + Shown("Level", 2), o);
 		var n = Nums(o);
-		Assert.Equal(new double[] { 2, 0, 1 }, n[..3]); // the boss drops its bonus coin
+		Assert.Equal(new double[] { 2, 0, 2 }, n[..3]); // the boss drops its bonus coin and one for its level
 		Assert.Equal(new double[] { 306, 1, 6 }, n[3..]); // 100 + 200 for the bosses, 1 for each of six blocked bullets
 		Assert.Contains("CombatText: 1 at", o); // the blocked bullets hit the boss
 	}
@@ -132,15 +132,15 @@ public class PlayTests
 	[Fact]
 	public void TouchingACoinAGoldKeyAndASkillPointCollectsThem()
 	{
-		// seed 7 puts the key just below the player and the skill point to the right; the boss's coin drops above
+		// seed 7 puts the key just below the player and the skill point to the right; the boss's coins drop above
 		var o = Run(Easy + "; call Player.SetGhost 10 true; call SpawnManager.SpawnGoldKey; call SpawnManager.SpawnSkillPoint; "
 			+ "call SpawnManager.SpawnBoss; call SpawnManager.SetNextGhostSpawnTime 60; wait 0.1; call Boss.Damage 10; "
 			+ "axis Vertical 1; wait 1; axis Vertical -1; wait 1.3; axis Vertical 0; axis Horizontal 1; wait 1.3; axis Horizontal 0; screen; "
 			+ "call DataManager.GetCoin; call DataManager.GetGoldKey; call Player.GetSkillPoint; call GameManager.PlayerDead; wait 2.5; screen");
-		Assert.Contains(Shown("Coin", 5) + Shown("GoldKey", 1), o);
+		Assert.Contains(Shown("Coin", 6) + Shown("GoldKey", 1), o);
 		Assert.Contains(Shown("SkillPoint", 10), o);
-		Assert.Equal(new double[] { 5, 1, 10 }, Nums(o));
-		Assert.Contains(Shown("PickCoin", 5) + Shown("PickGoldKey", 1), o);
+		Assert.Equal(new double[] { 6, 1, 10 }, Nums(o));
+		Assert.Contains(Shown("PickCoin", 6) + Shown("PickGoldKey", 1), o);
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class PlayTests
 		var o = Run("call GameManager.DifficultySelect; wait 0.1; call GameManager.PlayGameHard; call Player.SetGhost 10 true; call SpawnManager.SpawnBoss; "
 			+ "call SpawnManager.SetNextGhostSpawnTime 60; wait 0.1; call Boss.Damage 110; call ObjectPoolManager.GetActiveCoinCount; axis Vertical 1; wait 1.2; "
 			+ "call DataManager.GetCoin; call DataManager.GetDataPickCoinCount");
-		Assert.Equal(new double[] { 4, 23, 23 }, Nums(o)); // level 11: 20 + 3 coins
+		Assert.Equal(new double[] { 5, 24, 24 }, Nums(o)); // level 11: 20 + 4 coins (a third of 11, rounded up)
 	}
 
 	[Fact]
@@ -169,7 +169,7 @@ public class PlayTests
 		+ "call Player.AddSkillPoint 50; wait 2.5; call GameManager.GetLevel", "2")] // the trap kills the boss that came near
 	[InlineData(2, Easy + "; " + Level3Boss + "; axis Vertical -1; wait 0.05; axis Vertical 0; call Player.AddSkillPoint 50; call Boss.Shoot; wait 2.2; "
 		+ "call DataManager.GetDataPlayScore; call Player.GetHp", "303,0")] // three blocks, then the fourth bullet hits
-	[InlineData(3, Easy + "; " + Level3Boss + "; call Player.AddSkillPoint 50; call Boss.Shoot; wait 2.1; call ObjectPoolManager.GetActiveCoinCount", "3")] // a slowed bullet bombed into a coin
+	[InlineData(3, Easy + "; " + Level3Boss + "; call Player.AddSkillPoint 50; call Boss.Shoot; wait 2.1; call ObjectPoolManager.GetActiveCoinCount", "5")] // two coins from each boss killed, and a slowed bullet bombed into a coin
 	[InlineData(4, "call AdsManager.ShowAddHpAd; wait 1; " + Easy + "; call Player.Damage 1; call Player.AddSkillPoint 50; call Player.GetHp; "
 		+ "call TimeManager.GetEnemyLifeTime", "2,0.5")] // healed, enemies at half speed
 	public void EachCharactersSkillDoesItsWork(int character, string commands, string expected)

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Issue 8: the first-start tutorial leads into guided training; the training area.
@@ -30,12 +31,14 @@ public class TrainingTests
 	{
 		var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		var first = HostRun.Run("wait 8; call GuideTutorial.TraningStart; wait 1; call PopupManager.ShowSelectionPopupTestQuit; call PopupManager.ClickYes; " +
-			"wait 5; screen; call DataManager.GetCoin; call GuideMenu.ShowGuide2; call GuideMenu.ShowGuide3; call GuideMenu.ShowGuide4; wait 7.5; screen; " +
+			"wait 5; screen; call DataManager.GetCoin; call GuideMenu.ShowGuide4; call GuideMenu.ShowGuide2; wait 7.5; screen; " +
+			"call GuideMenu.ShowGuide3; call GuideMenu.ShowGuide4; wait 7.5; screen; " +
 			"call UIGuide.HideGuide", data: data);
 		Assert.Contains("main0003: Select character", first);
 		Assert.Contains("Tutorial complete reward", first);
 		Assert.Contains("guide0008: Well done with training", first);
-		Assert.Contains("guide0011: Now shall we go play the game?", first);
+		Assert.Contains("guide0009", first);
+		Assert.Single(Regex.Matches(first, "guide0011: Now shall we go play the game?")); // a step shown within the 7 s drops the pending step four
 		Assert.Equal("1000", Nums(first));
 
 		var again = HostRun.Run("wait 8; screen; call DataManager.GetCoin", data: data);
