@@ -59,14 +59,13 @@ public class GuideMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// The panel appears only after a 7s delay, and until then no guide is visible. CancelInvoke
-    /// stops repeated taps from queuing several delayed shows.
+    /// The panel appears only after a 7s delay, and until then no guide is visible. hideAllGuide's
+    /// CancelInvoke stops repeated taps from queuing several delayed shows.
     /// </summary>
     public void ShowGuide4()
     {
         hideAllGuide();
 
-        CancelInvoke();
         Invoke("ShowGuideAnimation4", 7f);
     }
 
