@@ -6,11 +6,11 @@ using Assets.Scripts;
 
 [RequireComponent(typeof(Rigidbody2D))]
 public class Boss : MonoBehaviour {
-	[HeaderAttribute("Stat Set")]
+	[Header("Stat Set")]
 	[SerializeField]
 	private bool isDummy;
 	[SerializeField]
-	[RangeAttribute(0f, 10f)]
+	[Range(0f, 10f)]
 	private int defaultCoinDropCount;
 	[SerializeField]
 	private GameObject[] shootSkills;
@@ -21,13 +21,13 @@ public class Boss : MonoBehaviour {
 	[SerializeField]
 	private GameObject bulletDestroyEffectObj;
 
-	[HeaderAttribute("Sprite Set")]
+	[Header("Sprite Set")]
 	[SerializeField]
 	private SpriteRenderer[] demageSprRnders;
 	[SerializeField]
 	private SpriteRenderer guageRnder;
 
-	[HeaderAttribute("Passive Skill Set")]
+	[Header("Passive Skill Set")]
 	[SerializeField]
 	private BossPassiveSkill passiveSkill;
 	[SerializeField]
@@ -61,12 +61,12 @@ public class Boss : MonoBehaviour {
 	[SerializeField]
 	private int scorePerHp = 10;
 	[SerializeField]
-	[RangeAttribute(0f, 100f)]
+	[Range(0f, 100f)]
 	private float defaultCoinDropProb = 100;
 	[SerializeField]
 	private int[] bonusCoinDropCounts = new[] { 5, 10, 20, 50, 150 };
 	[SerializeField]
-	[RangeAttribute(0f, 10f)]
+	[Range(0f, 10f)]
 	private float defaultGoldKeyDropProb = 1;
 
 	[SerializeField]
@@ -90,12 +90,12 @@ public class Boss : MonoBehaviour {
 	private Player player;
 
 	[SerializeField]
-	[RangeAttribute(0.001f, 60f)]
+	[Range(0.001f, 60f)]
 	private float passiveSkillStartDelayTime = 5;
 	[SerializeField]
 	private Vector2 passiveSkillIntervalTime = new Vector2(10f, 15f);
 	[SerializeField]
-	[RangeAttribute(0.001f, 60f)]
+	[Range(0.001f, 60f)]
 	private float passiveSkillRetentionTime = 5;
 	private bool isPassiveSkilling;
 	private Coroutine passiveSkillCoroutine;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Assets.Scripts;
 
 public class Dummy : MonoBehaviour {
-	[HeaderAttribute("Stat Set")]
+	[Header("Stat Set")]
 	[SerializeField]
 	private GameObject destroyEffectObj;
 	[SerializeField]
