@@ -264,7 +264,7 @@ public class ObjectPoolManager : MonoBehaviour {
 		}
 
 		// 새로 인스턴스화
-		var emptyOb = Instantiate(enemyPrefab) as Enemy;
+		var emptyOb = Instantiate(enemyPrefab);
 		emptyOb.transform.position = tPos;
 		emptyOb.transform.rotation = rot;
 
@@ -299,7 +299,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(ghostPrefab) as Ghost;
+        var emptyOb = Instantiate(ghostPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -333,7 +333,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossDummyPrefab) as Boss;
+        var emptyOb = Instantiate(bossDummyPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -367,7 +367,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossAPrefab) as Boss;
+        var emptyOb = Instantiate(bossAPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -401,7 +401,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossBPrefab) as Boss;
+        var emptyOb = Instantiate(bossBPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -435,7 +435,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossCPrefab) as Boss;
+        var emptyOb = Instantiate(bossCPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -469,7 +469,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossDPrefab) as Boss;
+        var emptyOb = Instantiate(bossDPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -503,7 +503,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bossEPrefab) as Boss;
+        var emptyOb = Instantiate(bossEPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -537,7 +537,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(bulletPrefab) as Bullet;
+        var emptyOb = Instantiate(bulletPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -571,7 +571,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(charmPrefab) as Bullet;
+        var emptyOb = Instantiate(charmPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -605,7 +605,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(laserAimPrefab) as LaserAim;
+        var emptyOb = Instantiate(laserAimPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -639,7 +639,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(coinPrefab) as Coin;
+        var emptyOb = Instantiate(coinPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -673,7 +673,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(goldKeyPrefab) as GoldKey;
+        var emptyOb = Instantiate(goldKeyPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -707,7 +707,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(skillPointPrefab) as SkillPoint;
+        var emptyOb = Instantiate(skillPointPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 
@@ -741,7 +741,7 @@ public class ObjectPoolManager : MonoBehaviour {
             return null;
         }
 
-        var emptyOb = Instantiate(pointPrefab) as Point;
+        var emptyOb = Instantiate(pointPrefab);
         emptyOb.transform.position = tPos;
         emptyOb.transform.rotation = rot;
 

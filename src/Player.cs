@@ -344,7 +344,7 @@ public class Player : MonoBehaviour {
 
 	private void CreateHpSymbol () {
 		for (int j = 0; j < maxHp; j++) {
-			PlayerHp playerHp = Instantiate(playerHpPrefab, transform.position, playerHpPrefab.transform.rotation, transform.parent) as PlayerHp;
+			PlayerHp playerHp = Instantiate(playerHpPrefab, transform.position, playerHpPrefab.transform.rotation, transform.parent);
 			playerHp.SetInit(gameObject.GetComponent<Player>(), j + 1);
 			FollowTarget followTarget = playerHp.GetComponent<FollowTarget>();
 			if (j == 0) {
@@ -509,7 +509,7 @@ public class Player : MonoBehaviour {
 	}
 
 	private void ShowContinueTimer () {
-		continueTimer = Instantiate (continueTimerPrefab, transform.position, continueTimerPrefab.transform.rotation, transform.parent) as GameObject;
+		continueTimer = Instantiate (continueTimerPrefab, transform.position, continueTimerPrefab.transform.rotation, transform.parent);
 	}
 
 	public void Revive()
@@ -540,7 +540,7 @@ public class Player : MonoBehaviour {
 		SetUnghost();
 		StopSkill();
 		SoundManager.instance.PlayPlayerDead ();
-		deadSymbol = Instantiate (deadPrefab, transform.position, deadPrefab.transform.rotation, transform.parent) as GameObject;
+		deadSymbol = Instantiate (deadPrefab, transform.position, deadPrefab.transform.rotation, transform.parent);
 		gameObject.SetActive (false);
 		if (DataManager.instance.GetUseVibrate () == true) {
 			Handheld.Vibrate ();
