@@ -277,8 +277,7 @@ public class Boss : MonoBehaviour {
 	}
 
 	void HpGuageDisplay() {
-		float val = (float)(hp) / (float)(maxHp);
-		guageRnder.material.SetFloat("_Fill", val);
+		guageRnder.material.SetFloat("_Fill", (float)hp / maxHp);
 	}
 
 	public void SetMoveSpeed(float _moveSpeed = 0f) {
@@ -437,7 +436,7 @@ public class Boss : MonoBehaviour {
 	IEnumerator DashCoroutine() {
 		if (player != null) {
 			dashAimObj.transform.parent = null;
-			dashAimObj.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, player.transform.position.z);
+			dashAimObj.transform.position = player.transform.position;
 			dashAimObj.SetActive(true);
 		}
 		yield return new WaitForSeconds(1.5f);
@@ -448,7 +447,7 @@ public class Boss : MonoBehaviour {
 		while (transPos.x > endPos.x + 0.3f || transPos.x < endPos.x - 0.3f || transPos.y > endPos.y + 0.3f || transPos.y < endPos.y - 0.3f) {
 			Vector3 newPos = (endPos - transPos) / 5 * TimeManager.instance.GetEnemyLifeTime();
 			transform.position += newPos;
-			transPos = (Vector2)transform.position;
+			transPos = transform.position;
 			yield return null;
 		}
 		ClearDashAim();

@@ -118,7 +118,7 @@ public class Bullet : MonoBehaviour
             {
                 Vector2 pos = Random.insideUnitCircle * 4f;
 
-                TargetPositionShot(new Vector2(pos.x, pos.y));
+                TargetPositionShot(pos);
             }
             else
             {
@@ -135,7 +135,7 @@ public class Bullet : MonoBehaviour
             {
                 Vector2 pos = Random.insideUnitCircle * 4f;
 
-                TargetPositionShot(new Vector2(pos.x, pos.y));
+                TargetPositionShot(pos);
             }
             else
             {

@@ -265,7 +265,7 @@ public class Enemy : MonoBehaviour
 
   void HpGuageDisplay()
   {
-    float fillAmount = (float)hp / (float)maxHp;
+    float fillAmount = (float)hp / maxHp;
 
     guageRnder.material.SetFloat("_Fill", fillAmount);
   }
@@ -303,7 +303,7 @@ public class Enemy : MonoBehaviour
 
   public void Shoot(BulletType _bulletType = BulletType.Near)
   {
-    Vector2 randomValue = (Vector2)UnityEngine.Random.insideUnitCircle * 2;
+    Vector2 randomValue = UnityEngine.Random.insideUnitCircle * 2;
 
     if (isPvpMode)
     {
@@ -313,7 +313,7 @@ public class Enemy : MonoBehaviour
       {
         bullet.transform.position = transform.position;
         bullet.SetBullet(Team.Enemy, BulletType.Near, 0, true, PlayerTeam.PlayerTeam1, true);
-        bullet.TargetPositionShot(new Vector2(randomValue.x, randomValue.y), 4f);
+        bullet.TargetPositionShot(randomValue, 4f);
         bullet.gameObject.SetActive(true);
       }
     }

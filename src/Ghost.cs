@@ -152,7 +152,7 @@ public class Ghost : MonoBehaviour
 
   public void Shoot()
   {
-    Vector2 randomValue = (Vector2)UnityEngine.Random.insideUnitCircle * 2;
+    Vector2 randomValue = UnityEngine.Random.insideUnitCircle * 2;
 
     if (player == null)
     {

@@ -528,7 +528,7 @@ public class MissionManager : MonoBehaviour
                 break;
         }
 
-        float remainingTime = Mathf.Clamp((float)this.missionScoreResetIntervalTime - (float)(Utility.ConvertToUnixTimestamp(DateTime.UtcNow) - reciveUtcTime), 0, this.missionScoreResetIntervalTime);
+        float remainingTime = Mathf.Clamp(this.missionScoreResetIntervalTime - (float)(Utility.ConvertToUnixTimestamp(DateTime.UtcNow) - reciveUtcTime), 0, this.missionScoreResetIntervalTime);
         return remainingTime;
     }
 

@@ -54,8 +54,8 @@ public class SkillItemBomb : MonoBehaviour
         {
             Vector2 nowPos = transform.position;
 
-            Vector3 aa = (Vector3)((((Vector2)endPos - nowPos) / 8) * moveSpeed);
-            transform.position += aa;
+            Vector3 step = ((endPos - nowPos) / 8) * moveSpeed;
+            transform.position += step;
         }
     }
 

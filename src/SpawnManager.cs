@@ -442,7 +442,7 @@ public class SpawnManager : MonoBehaviour
         {
             Vector2 randomCirclePos = Random.insideUnitCircle * itemSpawninsideUnitCircleWidth;
     
-            skillPoint.transform.position = new Vector2(randomCirclePos.x, randomCirclePos.y);
+            skillPoint.transform.position = randomCirclePos;
             skillPoint.gameObject.SetActive(true);
         }
     }
@@ -465,7 +465,7 @@ public class SpawnManager : MonoBehaviour
         {
             Vector2 randomCirclePos = Random.insideUnitCircle * itemSpawninsideUnitCircleWidth;
 
-            point.transform.position = new Vector2(randomCirclePos.x, randomCirclePos.y);
+            point.transform.position = randomCirclePos;
             point.SetInit(1);
             point.gameObject.SetActive(true);
         }

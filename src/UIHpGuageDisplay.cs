@@ -65,7 +65,7 @@ public class UIHpGuageDisplay : MonoBehaviour
             defaultMaxHp = player.GetDefaultMaxHp();
             //드로우
             float imageSize = images[0].rectTransform.sizeDelta.x;
-            float totalGuageSize = imageSize * (float)maxHp + betweenImagesGap * (float)(maxHp - 1);
+            float totalGuageSize = imageSize * maxHp + betweenImagesGap * (maxHp - 1);
             startPosX = -(totalGuageSize) * 0.5f + imageSize * 0.5f;
 
             for (int i = 0; i < images.Length; i++)
@@ -83,7 +83,7 @@ public class UIHpGuageDisplay : MonoBehaviour
                     }
 
                     image.enabled = true;
-                    image.rectTransform.anchoredPosition = new Vector2(startPosX + ((float)i * imageSize) + ((float)i * betweenImagesGap), image.rectTransform.anchoredPosition.y);
+                    image.rectTransform.anchoredPosition = new Vector2(startPosX + (i * imageSize) + (i * betweenImagesGap), image.rectTransform.anchoredPosition.y);
                 }
                 else
                 {
