@@ -332,9 +332,7 @@ public class AdsManager : MonoBehaviour
 
     public void RequestBannerAd()
     {
-        string adUnitId = string.Empty;
-
-        adUnitId = android_banner_id;
+        string adUnitId = android_banner_id;
         
         // Smart-size banner anchored at the bottom of the screen.
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
@@ -346,9 +344,7 @@ public class AdsManager : MonoBehaviour
 
     void RequestInterstitialAd()
     {
-        string adUnitId = string.Empty;
-        
-        adUnitId = android_interstitial_id;
+        string adUnitId = android_interstitial_id;
 
         interstitialAd = new InterstitialAd(adUnitId);
         

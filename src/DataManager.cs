@@ -1096,8 +1096,7 @@ public class DataManager : MonoBehaviour
 
     public float GetAdGiftOpenRemainingTime()
     {
-        var remainingTime = Mathf.Clamp(adGiftIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.adGiftOpenUtcTime), 0, adGiftIntervalTime);
-        return remainingTime;
+        return Mathf.Clamp(adGiftIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.adGiftOpenUtcTime), 0, adGiftIntervalTime);
     }
 
     public bool HasAdGiftOpenChance()
@@ -1141,8 +1140,7 @@ public class DataManager : MonoBehaviour
 
     public float GetFreeGiftOpenRemainingTime()
     {
-        var remainingTime = Mathf.Clamp(freeGiftIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.freeGiftOpenUtcTime), 0, freeGiftIntervalTime);
-        return remainingTime;
+        return Mathf.Clamp(freeGiftIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.freeGiftOpenUtcTime), 0, freeGiftIntervalTime);
     }
 
     public bool HasFreeGiftOpenChance()
@@ -1195,8 +1193,7 @@ public class DataManager : MonoBehaviour
 
     public float GetLocalUpdatePopupRemainingTime()
     {
-        var remainingTime = Mathf.Clamp(localUpdatePopupIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.showLocalUpdatePopupUtcTime), 0, localUpdatePopupIntervalTime);
-        return remainingTime;
+        return Mathf.Clamp(localUpdatePopupIntervalTime - (float)(Utility.ConvertToUnixTimestamp(System.DateTime.UtcNow) - publicData.showLocalUpdatePopupUtcTime), 0, localUpdatePopupIntervalTime);
     }
 
     public void SetDataPlayCharacterIndexName(string _indexName)

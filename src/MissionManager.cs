@@ -528,8 +528,7 @@ public class MissionManager : MonoBehaviour
                 break;
         }
 
-        float remainingTime = Mathf.Clamp(this.missionScoreResetIntervalTime - (float)(Utility.ConvertToUnixTimestamp(DateTime.UtcNow) - reciveUtcTime), 0, this.missionScoreResetIntervalTime);
-        return remainingTime;
+        return Mathf.Clamp(this.missionScoreResetIntervalTime - (float)(Utility.ConvertToUnixTimestamp(DateTime.UtcNow) - reciveUtcTime), 0, this.missionScoreResetIntervalTime);
     }
 
     public int GetMissionScore(GameDifficulty _gd)

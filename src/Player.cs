@@ -626,8 +626,7 @@ public class Player : MonoBehaviour {
 	}
 
 	public string GetHeroClassColorIcon () {
-		string heroClassIconColorStr = UICharacterData.instance.GetHeroClassIconColorStr((int)heroClass);
-		return heroClassIconColorStr;
+		return UICharacterData.instance.GetHeroClassIconColorStr((int)heroClass);
 	}
 
 	public string GetCharName () {

@@ -187,11 +187,9 @@ public class PopupManager : MonoBehaviour {
     //GET PopupDataList
     public void AddPopupListCustomText(string _txt, bool _isShowNow = false)
     {
-        string noticeTxt = _txt;
+        if (HasDuplicatePopup(_txt)) { return; }
 
-        if (HasDuplicatePopup(noticeTxt)) { return; }
-
-        AddPopupData(noticeTxt);
+        AddPopupData(_txt);
 
         if (_isShowNow)
         {

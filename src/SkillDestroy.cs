@@ -72,19 +72,18 @@ public class SkillDestroy : MonoBehaviour
     {
         if (_col.CompareTag("Dummy"))
         {
-            Boss destroyTarget = _col.GetComponent<Boss>();
-            CombatTextManager.instance.Show(power.ToString(), transform.position, new Color(0f, 0f, 0f, 0f), 32, true);
+            CombatTextManager.instance.Show(power.ToString(), transform.position, Color.clear, 32, true);
         }
         if (isBoss && _col.CompareTag("Boss"))
         {
             Boss destroyTarget = _col.GetComponent<Boss>();
-            CombatTextManager.instance.Show(power.ToString(), destroyTarget.transform.position, new Color(0f, 0f, 0f, 0f), 32, true);
+            CombatTextManager.instance.Show(power.ToString(), destroyTarget.transform.position, Color.clear, 32, true);
             destroyTarget.Damage(power);
         }
         if (isEnemy && _col.CompareTag("Enemy"))
         {
 			Enemy enemyTarget = _col.GetComponent<Enemy>();
-			CombatTextManager.instance.Show(power.ToString(), enemyTarget.transform.position, new Color(0f, 0f, 0f, 0f), 32, true);
+			CombatTextManager.instance.Show(power.ToString(), enemyTarget.transform.position, Color.clear, 32, true);
             enemyTarget.Damage(power);
         }
         if (isEnemyBullet)
@@ -103,7 +102,7 @@ public class SkillDestroy : MonoBehaviour
             Player player = _col.GetComponent<Player>();
             if (playerTeam != player.GetPlayerTeam())
             {
-                CombatTextManager.instance.Show(power.ToString(), player.transform.position, new Color(0f, 0f, 0f, 0f), 32, true);
+                CombatTextManager.instance.Show(power.ToString(), player.transform.position, Color.clear, 32, true);
                 player.Damage(power);
             }
         }
