@@ -216,7 +216,7 @@ public class Enemy : MonoBehaviour
 
   public void StartSpawnAnimation(float _moveTimeCounter = -1f)
   {
-    isPvpMode = GameManager.instance.GetGameMode() == GameMode.PVP ? true : false;
+    isPvpMode = GameManager.instance.GetGameMode() == GameMode.PVP;
     isCircularMovement = false;
 
     if (_moveTimeCounter < 0)

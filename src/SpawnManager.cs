@@ -395,7 +395,7 @@ public class SpawnManager : MonoBehaviour
 
 
             coin.transform.position = pos;
-            coin.SetCoin(_posT != null ? true : false, _coinNum);
+            coin.SetCoin(_posT != null, _coinNum);
             coin.gameObject.SetActive(true);
         }
     }
@@ -420,7 +420,7 @@ public class SpawnManager : MonoBehaviour
 
 
             goldKey.transform.position = pos;
-            goldKey.SetGoldKey(_posT != null ? true : false);
+            goldKey.SetGoldKey(_posT != null);
             goldKey.gameObject.SetActive(true);
         }
     }
