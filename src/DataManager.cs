@@ -1219,29 +1219,29 @@ public class DataManager : MonoBehaviour
 
     public int GetDisplayLevel(GameDifficulty _gameDifficulty)
     {
-        var _difficulty = 0;
+        var displayLevel = 0;
         switch (_gameDifficulty)
         {
             case GameDifficulty.Easy:
-                _difficulty = topPlayDataEasy.displayLevel;
+                displayLevel = topPlayDataEasy.displayLevel;
                 break;
             case GameDifficulty.Normal:
-                _difficulty = topPlayDataNormal.displayLevel;
+                displayLevel = topPlayDataNormal.displayLevel;
                 break;
             case GameDifficulty.Hard:
-                _difficulty = topPlayDataHard.displayLevel;
+                displayLevel = topPlayDataHard.displayLevel;
                 break;
             case GameDifficulty.Hell:
-                _difficulty = topPlayDataHell.displayLevel;
+                displayLevel = topPlayDataHell.displayLevel;
                 break;
             case GameDifficulty.Inferno:
-                _difficulty = topPlayDataInferno.displayLevel;
+                displayLevel = topPlayDataInferno.displayLevel;
                 break;
             default:
-                _difficulty = 0;
+                displayLevel = 0;
                 break;
         }
-        return _difficulty;
+        return displayLevel;
     }
 
     public int GetDataPlayScore()

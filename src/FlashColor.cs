@@ -11,7 +11,7 @@ public class FlashColor : MonoBehaviour
     private float flashColorTimer = 0.0f;
     private Color[] flashColor;
     private int currentIdx;
-    private int totalIdx;
+    private int lastIdx;
     // Stat Set
     [Header("Stat Set")]
     [SerializeField] private Team team = Team.Player;
@@ -28,7 +28,7 @@ public class FlashColor : MonoBehaviour
             flashColor = enemyFlashColors;
         }
         currentIdx = 0;
-        totalIdx = flashColor.Length - 1;
+        lastIdx = flashColor.Length - 1;
     }
 
     private void Update()
@@ -37,7 +37,7 @@ public class FlashColor : MonoBehaviour
         {
             mySpriteRenderer.color = flashColor[currentIdx];
 
-            if (currentIdx >= totalIdx)
+            if (currentIdx >= lastIdx)
             {
                 currentIdx = 0;
             }

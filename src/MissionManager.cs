@@ -219,7 +219,7 @@ public class MissionManager : MonoBehaviour
 
     private void LevelClearRewardCheck()
     {
-        int totalReward = 0; int totalReward2 = 0;
+        int totalCoinReward = 0; int totalGoldKeyReward = 0;
         string text = string.Empty;
 
         if (this.missionData.levelClearEasy && !this.missionData.levelClearEasyReward && GameManager.instance.GetDisplayLevel() > 5)    // 보상 기본 난이도 완료
@@ -227,7 +227,7 @@ public class MissionManager : MonoBehaviour
             this.missionData.levelClearEasyReward = true;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("levelClearEasyReward", true);
 
-            totalReward += 500;
+            totalCoinReward += 500;
             text += "<color=" + GameManager.instance.GetGameDifficultyColor(GameDifficulty.Easy).ToRGBHex() + ">" + LanguageManager.instance.GetLanguage("diff0006") + "</color>";
         }
         if (this.missionData.levelClearNormal && !this.missionData.levelClearNormalReward && GameManager.instance.GetDisplayLevel() > 5)    // 보상 평범한 난이도 완료
@@ -235,7 +235,7 @@ public class MissionManager : MonoBehaviour
             this.missionData.levelClearNormalReward = true;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("levelClearNormalReward", true);
 
-            totalReward += 1000;
+            totalCoinReward += 1000;
             if (text != string.Empty)
             {
                 text += " ";
@@ -247,7 +247,7 @@ public class MissionManager : MonoBehaviour
             this.missionData.levelClearHardReward = true;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("levelClearHardReward", true);
 
-            totalReward += 1500;
+            totalCoinReward += 1500;
             if (text != string.Empty)
             {
                 text += " ";
@@ -259,8 +259,8 @@ public class MissionManager : MonoBehaviour
             this.missionData.levelClearHellReward = true;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("levelClearHellReward", true);
 
-            totalReward += 2000;
-            totalReward2 += 1;
+            totalCoinReward += 2000;
+            totalGoldKeyReward += 1;
             if (text != string.Empty)
             {
                 text += " ";
@@ -272,8 +272,8 @@ public class MissionManager : MonoBehaviour
             this.missionData.levelClearInfernoReward = true;
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("levelClearInfernoReward", true);
 
-            totalReward += 3000;
-            totalReward2 += 2;
+            totalCoinReward += 3000;
+            totalGoldKeyReward += 2;
             if (text != string.Empty)
             {
                 text += " ";
@@ -281,21 +281,21 @@ public class MissionManager : MonoBehaviour
             text += "<color=" + GameManager.instance.GetGameDifficultyColor(GameDifficulty.Inferno).ToRGBHex() + ">" + LanguageManager.instance.GetLanguage("diff0010") + "</color>";
         }
 
-        if (totalReward > 0 || totalReward2 > 0)
+        if (totalCoinReward > 0 || totalGoldKeyReward > 0)
         {
             text = text + "\n" + LanguageManager.instance.GetLanguage("pop0033");
 
 
-            UIGiftManager.instance.SetGiftAnimation(totalReward, totalReward2);
+            UIGiftManager.instance.SetGiftAnimation(totalCoinReward, totalGoldKeyReward);
             
-            if (totalReward > 0)
+            if (totalCoinReward > 0)
             {
-                DataManager.instance.AddCoin(totalReward);
+                DataManager.instance.AddCoin(totalCoinReward);
             }
 
-            if (totalReward2 > 0)
+            if (totalGoldKeyReward > 0)
             {
-                DataManager.instance.AddGoldKey(totalReward2);
+                DataManager.instance.AddGoldKey(totalGoldKeyReward);
             }
 
             PopupManager.instance.ShowGuidePopup(text, true);

@@ -154,8 +154,8 @@ public class Player : MonoBehaviour {
 			if (x != 0 || y != 0) {
 				lookDirection = (y * Vector2.up + x * Vector2.right) * 2;
 
-				Vector2 nitPos = (transform.position - lookDirection) - transform.position;
-				float angle = Mathf.Atan2(nitPos.y, nitPos.x) * Mathf.Rad2Deg + 90.0f;
+				Vector2 backDirection = (transform.position - lookDirection) - transform.position;
+				float angle = Mathf.Atan2(backDirection.y, backDirection.x) * Mathf.Rad2Deg + 90.0f;
 				transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 			}
 			float moveX = x * movementSpeed * TimeManager.instance.GetPlayerLifeTime() * Time.deltaTime;
